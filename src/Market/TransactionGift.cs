@@ -1,0 +1,57 @@
+using UnityEngine;
+using System;
+using OnePF;
+
+namespace Market
+{
+    public class TransactionGift : ITransaction
+    {
+        public event TransactionHandler Success;
+        public event TransactionHandler Fail;
+        float m_quantity;
+        Ticket m_ticket;
+        bool m_buyOnce;
+
+        public TransactionGift(float quantity, Ticket ticket, Boolean buyOnce)
+        {
+            m_quantity = quantity;
+            m_ticket = ticket;
+            m_buyOnce = buyOnce;
+        }
+        public float Price { get { return 0; } set { } }
+        public float Quantity { get { return m_quantity; } set { m_quantity = value; } }
+        public Ticket Ticket { get { return m_ticket; } set { m_ticket = value; } }
+        public Currency Exchange { get { return null; } set { } }
+        public bool BuyOnce { get { return m_buyOnce; } set { m_buyOnce = value; } }
+
+        public bool Excecute()
+        {
+            if (BuyOnce && this.Ticket.IsBought())
+            {
+                if (Fail != null)
+                {
+                    Fail(this);
+                }
+                return false;
+            }
+
+            if (Store.Instance.Give(this.Ticket, Quantity))
+            {
+                if (Success != null)
+                {
+                    Success(this);
+                }
+                return true;
+            }
+            else
+            {
+                if (Fail != null)
+                {
+                    Fail(this);
+
+                }
+                return false;
+            }
+        }
+    }
+}
