@@ -47,7 +47,7 @@ public class GuiMainMenu : MonoBehaviour, IBXListener
     {
         leerTouch();      
         showSound();
-        if (Configuration.Instance.getScene() == eScene.menu)
+        if (Configuration.Instance.getScene() == eScene.mainmenu)
         {
             Market.Ticket lTicket = Market.Store.Instance.FindTicket("removeads");
             btn_removeads.SetActive(!lTicket.IsBought());
@@ -61,7 +61,7 @@ public class GuiMainMenu : MonoBehaviour, IBXListener
     private void leerTouch ()
     {
         //MOVIL      
-        if (Input.GetKeyDown(KeyCode.Escape) && Configuration.Instance.getScene() == eScene.menu)
+        if (Input.GetKeyDown(KeyCode.Escape) && Configuration.Instance.getScene() == eScene.mainmenu)
         {
             BxAds.GetInstance().OnExitGame();
         }

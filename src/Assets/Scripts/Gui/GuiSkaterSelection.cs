@@ -53,6 +53,7 @@ public class GuiSkaterSelection : MonoBehaviour
         showSound();
         _skaterType = Configuration.Instance.getSkaterType();
         _prefabs = GameObject.Find("PrefabsList").GetComponent<PrefabsList>();
+        _GuiTable = FindObjectOfType<GuiTableSelection>();
         showCoins();
         createSkater();
     }

@@ -1,0 +1,10 @@
+using SimpleJSON;
+
+namespace Market
+{
+    public interface IItemStorageable
+    {
+        JSONNode Node();
+        void Parse(JSONNode node);
+    }
+}
