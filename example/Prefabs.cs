@@ -17,10 +17,10 @@ public static class Prefabs
         GameObject[] streets = { Street("Street0"), Street("Street1"), Street("Street2") };
         GameObject rail = Rail();
         GameObject ramp = Ramp();
-        GameObject jump = Obstacle("Hydrant", 0, 1.5f);
-        GameObject duck = Obstacle("Fence", 0, 6.25f);
-        GameObject[] obstacles = { Obstacle("Bench", -2, 1.5f), jump, Obstacle("Trash", 2, 1.5f) };
-        GameObject[] hard = { Obstacle("Barrier Left", -1, 4), Obstacle("Barrier Right", 1, 4) };
+        GameObject jump = Obstacle("Hydrant", 0, 0, 1.5f, 1);
+        GameObject duck = Obstacle("Bar", 0, 1.9f, 6.25f, 0.4f);
+        GameObject[] obstacles = { Obstacle("Bench", -2, 0, 1.5f, 1), jump, Obstacle("Trash", 2, 0, 1.5f, 1) };
+        GameObject[] hard = { Obstacle("Barrier Left", -1, 0, 4, 1), Obstacle("Barrier Right", 1, 0, 4, 1) };
         GameObject[] interactive = { Barricade() };
         GameObject[] cars = { Car("Car0"), Car("Car1") };
         GameObject[] skaters = new GameObject[8];
@@ -97,13 +97,14 @@ public static class Prefabs
         return go;
     }
 
-    // spawners place obstacles at x = 0: each one's body stands in its own lanes
-    private static GameObject Obstacle(string name, float x, float width)
+    // spawners place obstacles at x = 0: each one's body stands in its own lanes; the bar to duck under
+    // hangs above a standing skater, as the animator that lowers a ducking one moves nothing here
+    private static GameObject Obstacle(string name, float x, float y, float width, float height)
     {
         GameObject go = new GameObject(name);
-        GameObject body = Builder.Child("Body", go.transform, new Vector3(x, 0, 0));
+        GameObject body = Builder.Child("Body", go.transform, new Vector3(x, y, 0));
         body.AddComponent<MeshRenderer>();
-        Builder.Box(body, new Vector3(0, 0.5f, 0), new Vector3(width, 1, 1), false);
+        Builder.Box(body, new Vector3(0, height * 0.5f, 0), new Vector3(width, height, 1), false);
         return go;
     }
 
