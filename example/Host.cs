@@ -104,7 +104,11 @@ public static class Host
         if (EngineHost.QuitRequested)
             output.WriteLine("the game quit");
         else if (Application.loadedLevelName != scene)
+        {
+            // the new scene's first frame, as Unity shows it
+            Frame();
             output.WriteLine("scene: " + Application.loadedLevelName);
+        }
     }
 
     // a finger down on the point, held for some seconds, then lifted

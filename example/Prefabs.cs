@@ -21,8 +21,10 @@ public static class Prefabs
         GameObject duck = Obstacle("Bar", 0, 1.9f, 6.25f, 0.4f);
         GameObject[] obstacles = { Obstacle("Bench", -2, 0, 1.5f, 1), jump, Obstacle("Trash", 2, 0, 1.5f, 1) };
         GameObject[] hard = { Obstacle("Barrier Left", -1, 0, 4, 1), Obstacle("Barrier Right", 1, 0, 4, 1) };
-        GameObject[] interactive = { Barricade() };
-        GameObject[] cars = { Car("Car0"), Car("Car1") };
+        GameObject[] interactive = { Vehicle<CarBarricadeController>("CarBarricade", 2) };
+        GameObject[] cars = { Vehicle<CarController>("Car0", 0), Vehicle<CarController>("Car1", 0) };
+        foreach (GameObject car in cars)
+            car.tag = "Car";
         GameObject[] skaters = new GameObject[8];
         for (int i = 0; i < skaters.Length; i++)
             skaters[i] = Skater((eSkaterType)i);
@@ -127,24 +129,13 @@ public static class Prefabs
         return go;
     }
 
-    private static GameObject Barricade()
-    {
-        GameObject go = new GameObject("CarBarricade");
-        go.AddComponent<MeshRenderer>();
-        go.AddComponent<Rigidbody>().mass = 1000;
-        go.AddComponent<CarBarricadeController>();
-        Builder.Box(go, new Vector3(2, 0.75f, 0), new Vector3(1.8f, 1.5f, 4), false);
-        return go;
-    }
-
-    private static GameObject Car(string name)
+    private static GameObject Vehicle<T>(string name, float x) where T : Component
     {
         GameObject go = new GameObject(name);
-        go.tag = "Car";
         go.AddComponent<MeshRenderer>();
         go.AddComponent<Rigidbody>().mass = 1000;
-        go.AddComponent<CarController>();
-        Builder.Box(go, new Vector3(0, 0.75f, 0), new Vector3(1.8f, 1.5f, 4), false);
+        go.AddComponent<T>();
+        Builder.Box(go, new Vector3(x, 0.75f, 0), new Vector3(1.8f, 1.5f, 4), false);
         return go;
     }
 
@@ -279,6 +270,8 @@ public static class Prefabs
         Builder.Get<GameObject>(hudTutorial, "_indicadorTilt").AddComponent<Animation>();
         Builder.Under(hudTutorial, "_directionButtons", "btn_left", "btn_right");
         Builder.Under(hudTutorial, "MeterBalance", "PointerBalance");
+        foreach (string hidden in new[] { "_indicadorDrag", "_indicadorIcons", "_indicadorTilt", "_iman", "_icons" })
+            Builder.Get<GameObject>(hudTutorial, hidden).SetActive(false);
 
         GameObject continueObject = new GameObject("GuiContinue");
         continueObject.transform.position = Builder.GuiPosition;

@@ -90,4 +90,32 @@ public class MarketTests
         Assert.True(store.FindSkateboardTicket(eSkateboardType.Hoverboard5).IsBought());
         Assert.Equal(5, store.FindPowerUpUpgradeTicket("multiplicador").Quantity);
     }
+
+    [Fact]
+    public void BuyingTheLastSkaterUnlocksAll()
+    {
+        new Play();
+        Store store = Store.Instance;
+        store.GiveCoins(200000);
+        for (eSkaterType type = eSkaterType.skater1; type < eSkaterType.skater6; type++)
+            store.buySkater(store.FindSkaterTicket(type));
+        Assert.False(store.FindTicket("unlockall").IsBought());
+        store.buySkater(store.FindSkaterTicket(eSkaterType.skater6));
+        Assert.True(store.FindTicket("unlockall").IsBought());
+    }
+
+    [Fact]
+    public void TheUnlockAllOfferComesTheSecondTimeThenEveryThirdUntilAdsAreRemoved()
+    {
+        new Play();
+        bool[] shown = new bool[8];
+        for (int i = 0; i < shown.Length; i++)
+            shown[i] = Configuration.Instance.getShowUnlockGui();
+        Assert.Equal(new[] { false, true, false, false, true, false, false, true }, shown);
+
+        OpenIAB.SucceedNextPurchase();
+        Store.Instance.buyRemoveAds(t => { });
+        for (int i = 0; i < 3; i++)
+            Assert.False(Configuration.Instance.getShowUnlockGui());
+    }
 }

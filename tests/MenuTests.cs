@@ -27,7 +27,9 @@ public class MenuTests
     public void TheLoadingScreenCountsToAHundredThenTheMenuOpens()
     {
         new Play(false);
-        TextMesh text = Play.Find<ResourcesLoader>("ResourcesLoader").GetComponentInChildren<TextMesh>();
+        ResourcesLoader loader = Play.Find<ResourcesLoader>("ResourcesLoader");
+        TextMesh text = loader.GetComponentInChildren<TextMesh>();
+        Material progressBar = Builder.Get<Material>(loader, "_progressBar");
         Host.Frame();
         Assert.Equal("0 %", text.text);
         Host.Wait(0.1f);
@@ -35,6 +37,7 @@ public class MenuTests
         Host.Wait(0.1f);
         Assert.Equal("SceneSkateparkMenu", Application.loadedLevelName);
         Assert.Equal("100 %", text.text);
+        Assert.Equal(1f, progressBar.GetFloat("_Width"), 3);
         Host.Frame();
         Assert.Equal(eScene.mainmenu, Configuration.Instance.getScene());
         Assert.NotNull(GameObject.Find("MusicManager"));

@@ -75,12 +75,6 @@ namespace UnityEngine
             m_parameters[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            object value;
-            return m_parameters.TryGetValue(name, out value) && (bool)value;
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             AnimatorStateInfo info = new AnimatorStateInfo();
@@ -119,7 +113,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool isPlaying;
-        public AudioClip lastOneShot;
 
         public void Play()
         {
@@ -133,7 +126,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
-            lastOneShot = clip;
         }
     }
 
@@ -188,12 +180,6 @@ namespace UnityEngine
                 m_material = value;
                 m_own = true;
             }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return m_material; }
-            set { m_material = value; }
         }
     }
 

@@ -19,11 +19,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_id;
-        }
-
         // a destroyed object counts as null, as in Unity
         internal static bool IsNull(Object o)
         {

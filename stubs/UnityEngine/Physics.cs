@@ -104,7 +104,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
 
         public Transform transform
         {
@@ -218,7 +217,7 @@ namespace UnityEngine
             {
                 float distance;
                 if (RayBox(origin, d, box.Min - grow, box.Max + grow, out distance) && distance <= maxDistance)
-                    hits.Add(new RaycastHit { collider = box, distance = distance, point = origin + d * distance });
+                    hits.Add(new RaycastHit { collider = box, distance = distance });
             }
             return hits;
         }
