@@ -239,6 +239,19 @@ public class RunTests
     }
 
     [Fact]
+    public void AKeyPackBoughtOnTheOfferPaysTheContinue()
+    {
+        Play play = StartRun(3);
+        Crash(play);
+        play.Run("tap btn_yes");
+        OnePF.OpenIAB.SucceedNextPurchase();
+        play.Run("tap btn_packOne", "wait 1");
+        Assert.Equal(24, Store.Instance.getKeysQuantity());
+        Assert.True(Store.Instance.FindTicket("removeads").IsBought());
+        Assert.Contains("btn_pause", play.Screen());
+    }
+
+    [Fact]
     public void TheTutorialGoesStepByStepToItsEnd()
     {
         Play play = new Play();

@@ -113,7 +113,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const float Gravity = -9.81f;
+        private const float Gravity = -9.81f;
         internal const float GroundContact = 0.05f;
         private static HashSet<long> s_contacts = new HashSet<long>();
 
