@@ -124,21 +124,12 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            List<BoxCollider> colliders = new List<BoxCollider>();
-            foreach (GameObject go in EngineHost.s_objects.ToArray())
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
             {
-                if (go.m_destroyed || !go.activeInHierarchy)
-                    continue;
-                Rigidbody body = go.GetComponent<Rigidbody>();
-                if (body != null && !body.isKinematic)
+                if (!body.isKinematic)
                     Move(body, dt);
-                foreach (BoxCollider box in go.Components<BoxCollider>())
-                {
-                    if (box.enabled && Solid(box))
-                        colliders.Add(box);
-                }
             }
-            Meet(colliders);
+            Meet(EnabledBoxes());
         }
 
         private static void Move(Rigidbody body, float dt)
