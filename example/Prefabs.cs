@@ -44,7 +44,7 @@ public static class Prefabs
         Builder.Set(list, "Street", streets);
         Builder.Set(list, "StreetIntersection", new GameObject[] { Street("StreetIntersection0") });
         Builder.Set(list, "Skater", skaters);
-        Builder.Set(list, "SkaterTutorial", Skater(eSkaterType.skater0));
+        Builder.Set(list, "SkaterTutorial", Skater(eSkaterType.skater0, true));
         Builder.Set(list, "Skateboards", skateboards);
         Builder.Set(list, "Obstacles", obstacles);
         Builder.Set(list, "ObstaclesHard", hard);
@@ -166,7 +166,7 @@ public static class Prefabs
     };
 
     // the tuning an inspector would hold: speed, technique, hang time and balance differ a little
-    private static GameObject Skater(eSkaterType type)
+    private static GameObject Skater(eSkaterType type, bool tutorial = false)
     {
         int i = (int)type;
         GameObject go = new GameObject("Skater" + i);
@@ -208,8 +208,27 @@ public static class Prefabs
         Builder.Box(collider.gameObject, new Vector3(0, 1, 0), new Vector3(0.6f, 1.6f, 0.6f), true);
         Builder.Set(collider.gameObject.AddComponent<SkaterCollision>(), "_skater", skater);
         Builder.Add<ShadowTransparent>(Builder.Get<GameObject>(skater, "_Shadow"), false);
-        Builder.Set(Builder.Get<Animator>(skater, "_animation").gameObject.AddComponent<AnimationEvents>(), "_skater", skater);
+        Animator animator = Builder.Get<Animator>(skater, "_animation");
+        animator.runtimeAnimatorController = SkaterAnimations();
+        if (tutorial)
+            Builder.Set(animator.gameObject.AddComponent<AnimationEventsTutorial>(), "_skateboard", skater);
+        else
+            Builder.Set(animator.gameObject.AddComponent<AnimationEvents>(), "_skater", skater);
         return go;
+    }
+
+    // the skater's clips: the crouch calls CrouchEnd at its end, the jumps that Skater plays JumpEnd
+    private static RuntimeAnimatorController SkaterAnimations()
+    {
+        string[] states = { "crouch", "jump0", "jumpFisty", "jump1", "jump2", "jump3", "jump4" };
+        RuntimeAnimatorController controller = new RuntimeAnimatorController();
+        controller.animationClips = new AnimationClip[states.Length];
+        for (int i = 0; i < states.Length; i++)
+        {
+            AnimationEvent end = new AnimationEvent { functionName = i == 0 ? "CrouchEnd" : "JumpEnd", time = i == 0 ? 0.5f : 0.8f };
+            controller.animationClips[i] = new AnimationClip { name = states[i], events = new[] { end } };
+        }
+        return controller;
     }
 
     private static GameObject Gui<T>(string name, out T gui, params string[] skip) where T : Component

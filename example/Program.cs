@@ -1,5 +1,5 @@
 // The start: plays Unity's part for the game (see Host), reading commands from standard input.
-// Options: --data FOLDER (where the store saves; ./data by default), --reset (Main's Reset switch).
+// Options: --data FOLDER (where the store and the preferences save; ./data by default), --reset (Main's Reset switch).
 using System;
 using System.IO;
 using UnityEngine;

@@ -186,14 +186,25 @@ public class MenuTests
     }
 
     [Fact]
-    public void MainsResetSwitchClearsTheStoreAtTheStart()
+    public void ARestartKeepsThePreferencesAndMainsResetSwitchClearsThemWithTheStore()
     {
         Play play = new Play();
+        play.Run("tap GuiMainMenu(Clone)/btn_play", "tap btn_skip", "wait 0.1");
+        Configuration.Instance.reportScore(1507);
         Store.Instance.GiveCoins(3000);
+        Host.Start(play.Data, false);
+        Host.Wait(0.5f);
+        Assert.Equal(1507, Configuration.Instance.getBestScore());
+        play.Run("tap GuiMainMenu(Clone)/btn_play");
+        Assert.Equal(eScene.skaterselection, Configuration.Instance.getScene());
+
         Host.Start(play.Data, true);
         Host.Frame();
         Assert.Equal(0, Store.Instance.Coins);
+        Assert.False(Configuration.Instance.getTutorialShowed());
+        Assert.Equal(0, Configuration.Instance.getBestScore());
         Host.Start(play.Data, false);
         Assert.Equal(0, Store.Instance.Coins);
+        Assert.False(Configuration.Instance.getTutorialShowed());
     }
 }

@@ -76,6 +76,12 @@ public class RunTests
 
         play.Run("hold btn_down 0.1");
         Assert.True(Skater.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName("crouch"));
+        Assert.True(Builder.Get<bool>(Skater, "_crouch"));
+        // the crouch clip's end calls CrouchEnd, so the skater ducks again
+        play.Run("wait 0.5");
+        Assert.False(Builder.Get<bool>(Skater, "_crouch"));
+        play.Run("hold btn_down 0.1");
+        Assert.True(Builder.Get<bool>(Skater, "_crouch"));
 
         Ahead(p => p.getGrind(), 5);
         play.Run("wait 0.6");

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine (the Unity engine, a host that is not rebuilt here): cameras, animators,
-// audio, renderers and texts. They keep their state and draw, move or sound nothing.
+// audio, renderers and texts. They keep their state and draw, move or sound nothing; an animator's
+// clips send their events.
 using System;
 using System.Collections.Generic;
 
@@ -50,19 +51,60 @@ namespace UnityEngine
         }
     }
 
+    // a clip's event: the function sent to the animator's GameObject when the clip reaches its time
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
+    public class AnimationClip : Object
+    {
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
+    // the clips of the states, each named as the state that plays it
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips = new AnimationClip[0];
+    }
+
     public class Animator : Behaviour
     {
+        public RuntimeAnimatorController runtimeAnimatorController;
         private string m_state = "";
+        private float m_time;
         private readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
 
         public void Play(string stateName)
         {
             m_state = stateName;
+            m_time = 0;
         }
 
         public void SetTrigger(string name)
         {
             m_state = name;
+            m_time = 0;
+        }
+
+        // the state's clip goes on by the frame's time and sends the events it passes
+        internal void Step(float deltaTime)
+        {
+            float before = m_time;
+            m_time += deltaTime;
+            if (runtimeAnimatorController == null)
+                return;
+            foreach (AnimationClip clip in runtimeAnimatorController.animationClips)
+            {
+                if (clip.name != m_state)
+                    continue;
+                foreach (AnimationEvent e in clip.events)
+                {
+                    if (e.time > before && e.time <= m_time)
+                        EngineHost.SendMessage(gameObject, e.functionName);
+                }
+            }
         }
 
         public void SetBool(string name, bool value)

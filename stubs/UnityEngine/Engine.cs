@@ -3,6 +3,7 @@
 // EngineHost at the bottom is not Unity's API: it holds the hooks of the host that plays Unity's part.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
@@ -112,10 +113,35 @@ namespace UnityEngine
         }
     }
 
-    // kept in memory only
+    // kept in a plain text file in the data folder, a "key value" line each: read at the first use, written at each change
     public static class PlayerPrefs
     {
-        internal static readonly Dictionary<string, int> s_ints = new Dictionary<string, int>();
+        internal static Dictionary<string, int> s_ints;
+
+        private static string FilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); }
+        }
+
+        private static Dictionary<string, int> Ints
+        {
+            get
+            {
+                if (s_ints == null)
+                {
+                    s_ints = new Dictionary<string, int>();
+                    if (File.Exists(FilePath))
+                    {
+                        foreach (string line in File.ReadAllLines(FilePath))
+                        {
+                            int space = line.LastIndexOf(' ');
+                            s_ints[line.Substring(0, space)] = int.Parse(line.Substring(space + 1));
+                        }
+                    }
+                }
+                return s_ints;
+            }
+        }
 
         public static int GetInt(string key)
         {
@@ -125,17 +151,30 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue)
         {
             int value;
-            return s_ints.TryGetValue(key, out value) ? value : defaultValue;
+            return Ints.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
+            int old;
+            if (Ints.TryGetValue(key, out old) && old == value)
+                return;
             s_ints[key] = value;
+            Save();
         }
 
         public static void DeleteAll()
         {
-            s_ints.Clear();
+            Ints.Clear();
+            Save();
+        }
+
+        private static void Save()
+        {
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, int> pair in s_ints)
+                lines.Add(pair.Key + " " + pair.Value);
+            File.WriteAllLines(FilePath, lines);
         }
     }
 
@@ -208,7 +247,7 @@ namespace UnityEngine
             get { return s_objects.FindAll(go => !go.m_destroyed); }
         }
 
-        // a fresh world: no objects (the old ones count as destroyed, unmessaged), scenes, resources, preferences or input
+        // a fresh world: no objects (the old ones count as destroyed, unmessaged), scenes, resources or input; preferences read anew
         public static void Reset(int seed)
         {
             foreach (GameObject go in s_objects)
@@ -226,7 +265,7 @@ namespace UnityEngine
             Touches.Clear();
             KeysDown.Clear();
             Errors.Clear();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.s_ints = null;
             Physics.Reset();
             Input.s_touches = new Touch[0];
             Input.s_keysDown = new HashSet<KeyCode>();
@@ -260,7 +299,7 @@ namespace UnityEngine
             }
         }
 
-        // one frame: Start, physics, Update, Invoke timers, then what the frame destroyed or loaded
+        // one frame: Start, physics, Update, animations, Invoke timers, then what the frame destroyed or loaded
         public static void Step(float frameTime)
         {
             Time.deltaTime = frameTime * Time.timeScale;
@@ -285,6 +324,11 @@ namespace UnityEngine
                 MonoBehaviour b = s_behaviours[i];
                 if (b.m_live && b.m_started)
                     Send(b, "Update");
+            }
+            foreach (Animator animator in Object.FindObjectsOfType<Animator>())
+            {
+                if (animator.enabled)
+                    animator.Step(Time.deltaTime);
             }
             foreach (Timer t in s_timers.ToArray())
             {
@@ -398,14 +442,14 @@ namespace UnityEngine
                 Refresh(child.gameObject);
         }
 
-        internal static void SendMessage(GameObject go, string message, object arg)
+        internal static void SendMessage(GameObject go, string message, params object[] args)
         {
             if (go.m_destroyed || !go.activeInHierarchy)
                 return;
             foreach (MonoBehaviour b in go.Components<MonoBehaviour>())
             {
                 if (b.m_awoken)
-                    Send(b, message, arg);
+                    Send(b, message, args);
             }
         }
 
