@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Host
 {
     public const float FrameTime = 1f / 60f;
-    public const string Help = "commands: tap NAME | hold NAME SECONDS | swipe up | tilt left|right [SECONDS] | escape | wait SECONDS | show | quit";
+    public const string Help = "commands: tap NAME | hold NAME SECONDS | swipe up|left|right | tilt left|right [SECONDS] | escape | wait SECONDS | show | quit";
 
     public static void Start(string dataPath, bool reset)
     {
@@ -60,7 +60,9 @@ public static class Host
                 Report(scene, output);
                 return;
             case "swipe":
-                Swipe();
+                if (words.Length < 2 || (words[1] != "up" && words[1] != "left" && words[1] != "right"))
+                    break;
+                Swipe(words[1] == "left" ? -100 : words[1] == "right" ? 100 : 0, words[1] == "up" ? 100 : 0);
                 Report(scene, output);
                 return;
             case "tilt":
@@ -125,14 +127,14 @@ public static class Host
         Frame();
     }
 
-    // up the screen, where no button stands
-    private static void Swipe()
+    // up the screen or sideways, where no button stands
+    private static void Swipe(float dx, float dy)
     {
         EngineHost.Touches.Add(new Touch(-500, 100, TouchPhase.Began));
         Frame();
-        EngineHost.Touches.Add(new Touch(-500, 200, TouchPhase.Moved));
+        EngineHost.Touches.Add(new Touch(-500 + dx, 100 + dy, TouchPhase.Moved));
         Frame();
-        EngineHost.Touches.Add(new Touch(-500, 300, TouchPhase.Ended));
+        EngineHost.Touches.Add(new Touch(-500 + 2 * dx, 100 + 2 * dy, TouchPhase.Ended));
         Frame();
     }
 

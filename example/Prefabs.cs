@@ -258,6 +258,9 @@ public static class Prefabs
         foreach (string stars in new[] { "_starsSpeed", "_starsTechnique", "_starsHangtime", "_starsBalance" })
             Builder.Add<StarsHandler>(Builder.Get<GameObject>(skaterSelection, stars), false);
         guis.Add(Gui("GuiTableSelection", out tableSelection));
+        // the buy button and the price stand on the padlock of an item for sale
+        Builder.Under(skaterSelection, "_candado", "btn_buy", "_valor");
+        Builder.Under(tableSelection, "_candado", "btn_buy", "_valor");
 
         guis.Add(Gui("GuiStore", out store));
         foreach (string upgrade in new[] { "btn_buyIman", "btn_buyMultiplicador" })
@@ -274,7 +277,12 @@ public static class Prefabs
         Builder.Under(store, "_Store", "btn_buycoins1", "btn_buycoins2", "btn_buycoins3", "btn_buycoins4", "btn_buyIman",
             "btn_buyMultiplicador", "btn_buykey", "btn_buykeyPack", "btn_removeads", "btn_unlockall", "btn_full", "text_anypurchase");
 
-        guis.Add(Gui("GuiOptions", out options));
+        GameObject optionsObject = Gui("GuiOptions", out options);
+        // the marks of the chosen language, English first, as ok_buttons and ok_gestures mark the input
+        GameObject lenguage = Builder.Child("LenguageSelector", optionsObject.transform, Vector3.zero);
+        Builder.Set(lenguage.AddComponent<ButtonLenguageSelector>(), "_buttons",
+            new GameObject[] { Builder.Button("mark_English", lenguage.transform), Builder.Button("mark_Español", lenguage.transform) });
+        guis.Add(optionsObject);
 
         GameObject hudObject = Gui("GuiHud", out hud);
         hudObject.tag = "GuiHud";

@@ -77,10 +77,10 @@ public static class Scenes
             Builder.Set(skaters[i], "m_price", i * 5000);
             skaters[i].Quantity = i == 0 ? 1 : 0;
         }
-        TicketSkateboard[] skateboards = new TicketSkateboard[24];
+        TicketSkateboard[] skateboards = new TicketSkateboard[25];
         for (int i = 0; i < skateboards.Length; i++)
         {
-            eSkateboardType type = (eSkateboardType)(i < 18 ? i : i + 1);
+            eSkateboardType type = (eSkateboardType)i;
             skateboards[i] = new TicketSkateboard(type);
             Builder.Set(skateboards[i], "m_price", type >= eSkateboardType.Hoverboard0 ? 20000 : i * 1000);
             skateboards[i].Quantity = i == 0 ? 1 : 0;

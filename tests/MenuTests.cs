@@ -83,13 +83,17 @@ public class MenuTests
     public void OptionsSetInputSoundAndLanguage()
     {
         Play play = new Play();
+        Assert.Contains("mark_English", play.Screen());
         play.Run("tap btn_options", "tap btn_inputButtons", "tap GuiOptions/btn_sound", "tap ok_Español");
         Assert.Equal(eInputMode.buttons, Configuration.Instance.getInputMode());
         Assert.False(Configuration.Instance.getSound());
         Assert.Equal("es", BxAds.GetInstance().GetApplicationLanguaje());
+        Assert.Contains("mark_Español", play.Screen());
+        Assert.DoesNotContain("mark_English", play.Screen());
         Assert.Contains("open url: https://sites.google.com/view/dravetra/privacy-policy", Printed(() => play.Run("tap btn_privacyPolicy")));
         play.Run("tap btn_inputGestures", "tap ok_English", "tap GuiOptions/btn_back");
         Assert.Equal(eInputMode.gestures, Configuration.Instance.getInputMode());
+        Assert.Contains("mark_English", play.Screen());
         Assert.Equal(eScene.mainmenu, Configuration.Instance.getScene());
     }
 
@@ -104,18 +108,22 @@ public class MenuTests
     public void SkaterSelectionBrowsesAndBuysWithCoins()
     {
         Play play = AtTheSkaters();
-        play.Run("tap GuiSkaterSelection(Clone)/btn_post");
+        // the locked skater has no price and no buy button
+        play.Run("tap GuiSkaterSelection(Clone)/btn_prev");
+        Assert.Equal(eSkaterType.skaterBlocked, Configuration.Instance.getSkaterType());
+        Assert.DoesNotMatch(@"GuiSkaterSelection\(Clone\)/\S*btn_buy", play.Screen());
+        play.Run("tap GuiSkaterSelection(Clone)/btn_post", "tap GuiSkaterSelection(Clone)/btn_post");
         Assert.Equal(eSkaterType.skater1, Configuration.Instance.getSkaterType());
         Assert.Equal("Big", Play.Text("GuiSkaterSelection(Clone)/_nombre"));
-        Assert.Equal("5,000", Play.Text("GuiSkaterSelection(Clone)/_valor"));
+        Assert.Equal("5,000", Play.Text("GuiSkaterSelection(Clone)/_candado/_valor"));
         Assert.DoesNotContain("btn_next", play.Screen());
 
         // too few coins: nothing is bought
-        play.Run("tap GuiSkaterSelection(Clone)/btn_buy");
+        play.Run("tap GuiSkaterSelection(Clone)/_candado/btn_buy");
         Assert.False(Store.Instance.FindSkaterTicket(eSkaterType.skater1).IsBought());
 
         Store.Instance.GiveCoins(6000);
-        play.Run("tap GuiSkaterSelection(Clone)/btn_buy");
+        play.Run("tap GuiSkaterSelection(Clone)/_candado/btn_buy");
         Assert.True(Store.Instance.FindSkaterTicket(eSkaterType.skater1).IsBought());
         Assert.Equal("1,000", Play.Text("GuiSkaterSelection(Clone)/_coins"));
 
@@ -133,23 +141,27 @@ public class MenuTests
         Play play = AtTheSkaters();
         play.Run("tap btn_next", "tap GuiTableSelection(Clone)/btn_post");
         Assert.Equal(eSkateboardType.skate1, Configuration.Instance.getSkateboardType());
-        Assert.Equal("1,000", Play.Text("GuiTableSelection(Clone)/_valor"));
+        Assert.Equal("1,000", Play.Text("GuiTableSelection(Clone)/_candado/_valor"));
         Assert.DoesNotContain("GuiTableSelection(Clone)/btn_play", play.Screen());
 
         Store.Instance.GiveCoins(1000);
-        play.Run("tap GuiTableSelection(Clone)/btn_buy");
+        play.Run("tap GuiTableSelection(Clone)/_candado/btn_buy");
         Assert.True(Store.Instance.FindSkateboardTicket(eSkateboardType.skate1).IsBought());
         Assert.Contains("GuiTableSelection(Clone)/btn_play", play.Screen());
 
         GameObject board = GameObject.Find("Skateboard1(Clone)");
-        EngineHost.Touches.Add(new Touch(-500, 100, TouchPhase.Began));
-        Host.Frame();
-        EngineHost.Touches.Add(new Touch(-540, 100, TouchPhase.Moved));
-        Host.Frame();
-        Assert.Equal(20f, board.transform.eulerAngles.y, 3);
+        play.Run("swipe left");
+        Assert.Equal(50f, board.transform.eulerAngles.y, 3);
 
         play.Run("tap GuiTableSelection(Clone)/btn_prev", "tap GuiTableSelection(Clone)/btn_prev");
         Assert.Equal(eSkateboardType.Hoverboard5, Configuration.Instance.getSkateboardType());
+        for (int i = 0; i < 6; i++)
+            play.Run("tap GuiTableSelection(Clone)/btn_prev");
+        Assert.Equal(eSkateboardType.skateboardBlocked, Configuration.Instance.getSkateboardType());
+        Assert.DoesNotMatch(@"GuiTableSelection\(Clone\)/\S*btn_buy", play.Screen());
+        Assert.Empty(EngineHost.Errors);
+        for (int i = 0; i < 6; i++)
+            play.Run("tap GuiTableSelection(Clone)/btn_post");
         play.Run("tap GuiTableSelection(Clone)/btn_store");
         Assert.Equal(eScene.store, Configuration.Instance.getScene());
         // a skateboarder's board instead of the hoverboard, back on the boards
@@ -173,6 +185,7 @@ public class MenuTests
 
         string printed = Printed(() => play.Run("tap btn_buycoins1", "tap GuiStore(Clone)/_Store/btn_removeads", "tap btn_unlockall", "tap btn_buykeyPack", "tap btn_buykeyPackOne"));
         Assert.Contains("purchase of coins1 not paid", printed);
+        Assert.Contains("purchase of removeads not paid", printed);
         Assert.Contains("purchase of unlockall not paid", printed);
         Assert.Contains("purchase of keypack1 not paid", printed);
         Assert.Equal(500, Store.Instance.Coins);
