@@ -191,7 +191,7 @@ public static class Host
         output.WriteLine("tappable: " + string.Join(", ", names));
         foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType<TextMesh>())
         {
-            if (text.text.Length > 0)
+            if (text.text.Length > 0 && text.renderer.enabled)
                 output.WriteLine("  " + Path(text.gameObject) + ": " + text.text);
         }
     }

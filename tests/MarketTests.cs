@@ -77,6 +77,9 @@ public class MarketTests
         Assert.False(store.FindTicket("removeads").IsBought());
         Assert.False(store.FindSkaterTicket(eSkaterType.skater3).IsBought());
 
+        // the loading scene again: its second Store gives way and leaves the billing to the first
+        UnityEngine.Application.LoadLevel(Scenes.Loading);
+        Host.Wait(0.5f);
         OpenIAB.SucceedNextPurchase();
         store.buyRemoveAds(t => paid = true);
         Assert.True(paid);

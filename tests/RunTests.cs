@@ -166,6 +166,13 @@ public class RunTests
         Ahead(p => p.getIman(), 5, 1);
         play.Run("wait 1");
         Assert.InRange(Game.Instance.getImanTimer(), 13, 14);
+
+        // a retry after game over keeps the same magnet time
+        Crash(play);
+        play.Run("tap btn_no", "tap btn_retry", "wait 3");
+        Ahead(p => p.getIman(), 5, 1);
+        play.Run("wait 1");
+        Assert.InRange(Game.Instance.getImanTimer(), 13, 14);
     }
 
     [Fact]
@@ -281,6 +288,8 @@ public class RunTests
         Assert.Equal("Tutorial_text_9", Play.Text("GuiHudTutorial(Clone)/_text"));
         play.Run("hold btn_up 0.05", "wait 1");
         Assert.Equal("Tutorial_text_10", Play.Text("GuiHudTutorial(Clone)/_text"));
+        play.Run("wait 2", "hold btn_up 0.05", "tap arrow_up");
+        Assert.Contains("CoinsTricksText: 10", play.Screen());
         Assert.Contains("scene: SceneSkateparkMenu", play.Run("wait 20"));
         Assert.True(Configuration.Instance.getTutorialShowed());
     }

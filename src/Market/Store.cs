@@ -418,7 +418,8 @@ namespace Market
         }
         void OnDisable()
         {
-            IAPListener.Instance.Terminate();
+            if (s_instance == this)
+                IAPListener.Instance.Terminate();
         }
 
         void Start()
@@ -461,8 +462,11 @@ namespace Market
         }
         void OnDestroy()
         {
-            Save();
-            OpenIAB.unbindService();
+            if (s_instance == this)
+            {
+                Save();
+                OpenIAB.unbindService();
+            }
         }
         void Update()
         {

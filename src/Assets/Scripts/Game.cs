@@ -130,7 +130,6 @@ public class Game : MonoBehaviour
 			_skater.GetComponent<Skater>().reset(0f);	
 			
 			_multiplier = 1 + (_multiplierLevel * _multiplierLevelIncrement);
-			_imanMaxTime += _imanlevel * _imanLevelIncrement;
 			_imanTimer =  0f;
 			_coinsCount =  0;	
 			_keysToContinue = 0;
@@ -359,6 +358,7 @@ public class Game : MonoBehaviour
 	{
 		_multiplierLevel = (int)Market.Store.Instance.FindPowerUpUpgradeTicket("multiplicador").Quantity;
 		_imanlevel =  (int)Market.Store.Instance.FindPowerUpUpgradeTicket("iman").Quantity;
+		_imanMaxTime += _imanlevel * _imanLevelIncrement;
 	}
 	
 	public PrefabsList getPrefabs()

@@ -450,7 +450,7 @@ public class Skater : MonoBehaviour {
 							
 				_IsJumpFisty = false;
 						if (_isPlayTrick) {
-								if (dtTrick < _TimeToArriveTrick) {
+								if (dtTrick < _TimeToArriveTrick && Game.Instance) {
 									
 										_colision = true;
 										rigidbody.velocity = new Vector3 (rigidbody.velocity.x, 4, rigidbody.velocity.z);

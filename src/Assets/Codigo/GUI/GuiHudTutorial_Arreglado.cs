@@ -218,8 +218,8 @@ public class GuiHudTutorial : MonoBehaviour {
 			
 			if(!CoinsTricksText.renderer.enabled)
 			{
-				CoinsTricksText.renderer.enabled = false; //limpio lo que habia antes
-				TotalCoinsTricksText.renderer.enabled = false;//limpio lo que habia antes
+				CoinsTricksText.renderer.enabled = true; //muestro de nuevo
+				TotalCoinsTricksText.renderer.enabled = true;
 				
 			}
 			
@@ -232,7 +232,7 @@ public class GuiHudTutorial : MonoBehaviour {
 			}else{
 				
 				if(!TotalCoinsTricksText.renderer.enabled)
-					TotalCoinsTricksText.renderer.enabled = false;
+					TotalCoinsTricksText.renderer.enabled = true;
 				
 				CoinsTricksText.text = _skateboard.getCoinsTrick().ToString() + " X " + combo;
 				TotalCoinsTricksText.text = "Total " + (combo * coins);

@@ -43,7 +43,7 @@ public class CountDown : MonoBehaviour {
             else if (_timer < cNumberTime * 3)
             {
                 _2.setActive();
-                _1.setDesactive();
+                _3.setDesactive();
             }
             else if (_timer < cNumberTime * 4)
             {
@@ -53,7 +53,7 @@ public class CountDown : MonoBehaviour {
             else if (_timer < cNumberTime * 5)
             {
                 _go.setActive();
-                _3.setDesactive();
+                _1.setDesactive();
             }
             else if (_timer > cNumberTime * 6)
             {
