@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /*
-AnimatorEvents
+AnimationEvents
 Utilizar eventos de animacion no muy frecuente es mejor programarlo indirecto
-asi que usamos esta clase para interceptar la llamada y mandarla a la clase Skator
+asi que usamos esta clase para interceptar la llamada y mandarla a la clase Skater
 */
 public class AnimationEvents : MonoBehaviour {
 	[SerializeField]
@@ -23,7 +23,7 @@ public class AnimationEvents : MonoBehaviour {
 
 	/*
 	Recibe la llamada cuando termina el evento de Crouch de la animacion
-	y avisa al Skator
+	y avisa al Skater
 	*/
 	public void CrouchEnd(){
 		_skater.setCrouchEnd ();
@@ -31,7 +31,7 @@ public class AnimationEvents : MonoBehaviour {
 
 	/*
 	Recibe la llamada cuando termina el evento de Jump de la animacion
-	y avisa al Skator
+	y avisa al Skater
 	*/
 	public void JumpEnd(){
 		_skater.setJumpEnd ();

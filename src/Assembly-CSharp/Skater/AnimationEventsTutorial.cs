@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /*
-AnimatorEvents
+AnimationEventsTutorial
 Utilizar eventos de animacion no muy frecuente es mejor programarlo indirecto
-asi que usamos esta clase para interceptar la llamada y mandarla a la clase Skator
+asi que usamos esta clase para interceptar la llamada y mandarla a la clase Skater
 */
 public class AnimationEventsTutorial : MonoBehaviour {
 	[SerializeField]
@@ -24,7 +24,7 @@ public class AnimationEventsTutorial : MonoBehaviour {
 
 	/*
 	Recibe la llamada cuando termina el evento de Crouch de la animacion
-	y avisa al Skator
+	y avisa al Skater
 	*/
 	public void CrouchEnd(){
 		_skateboard.setCrouchEnd ();
@@ -32,7 +32,7 @@ public class AnimationEventsTutorial : MonoBehaviour {
 
 	/*
 	Recibe la llamada cuando termina el evento de Jump de la animacion
-	y avisa al Skator
+	y avisa al Skater
 	*/
 	public void JumpEnd(){
 		_skateboard.setJumpEnd ();
