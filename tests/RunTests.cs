@@ -66,7 +66,7 @@ public class RunTests
     {
         Play play = StartRun(2);
         play.Run("hold btn_up 0.05", "swipe up");
-        Assert.True(Skater.isJunp());
+        Assert.True(Skater.isJump());
         Assert.True(Skater.isPlayTrick());
         Assert.Equal("10", Play.Text("CoinsTricksText"));
         play.Run("wait 0.3");

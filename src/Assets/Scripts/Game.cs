@@ -270,8 +270,8 @@ public class Game : MonoBehaviour
 	
 	public void setContinue()
 	{
-		bool tytero = Market.Store.Instance.getKeysQuantity() >= _keysToContinue;
-		if (tytero)
+		bool enoughKeys = Market.Store.Instance.getKeysQuantity() >= _keysToContinue;
+		if (enoughKeys)
 		{
 			Market.Store.Instance.SubtractKeys(_keysToContinue);
 			reset(true);

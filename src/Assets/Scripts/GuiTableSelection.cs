@@ -86,8 +86,8 @@ public class GuiTableSelection : MonoBehaviour {
 				//Crear el RaycastHit
 				RaycastHit hit = new RaycastHit();
 				//Si ese rayo impacto con algun collider de la escena
-				bool count=Physics.Raycast(ray, out hit,100f);
-				if (count){
+				bool isHit=Physics.Raycast(ray, out hit,100f);
+				if (isHit){
 					//Buscar si pertence a algun boton
 					//Lanzar el click sobre un boton
 					GameObject go = hit.transform.gameObject;

@@ -245,7 +245,7 @@ public class Skater : MonoBehaviour {
 		}
 	}
 
-	public bool isJunp(){
+	public bool isJump(){
 		if (_jump && !_IsFisty) {
 			return true;
 		}else
@@ -310,16 +310,16 @@ public class Skater : MonoBehaviour {
 	
 	private void moveSkater () {
 		if (!_IsFisty) {
-			RaycastHit[] ray = Physics.RaycastAll (transform.position + Vector3.up, Vector3.down, 4);
+			RaycastHit[] rays = Physics.RaycastAll (transform.position + Vector3.up, Vector3.down, 4);
 			Debug.DrawRay (transform.position + Vector3.up, Vector3.down, Color.green);
-			bool b = false;
-			foreach (RaycastHit h in ray) {
+			bool onSkatepark = false;
+			foreach (RaycastHit h in rays) {
 				if (h.collider.gameObject.tag == "Skatepark") {
-					b = true;
+					onSkatepark = true;
 				}
 			}
 		
-			if (b) {
+			if (onSkatepark) {
 				if (transform.position.y > _maxPositionY + 1.5f) {
 					if (rigidbody.velocity.y > 0) {
 						rigidbody.velocity = new Vector3 (rigidbody.velocity.x, rigidbody.velocity.y * 0.4f, rigidbody.velocity.z);
@@ -694,24 +694,24 @@ public class Skater : MonoBehaviour {
 	public void CheckFisty(){
 		RaycastHit[] rays = Physics.SphereCastAll (transform.position + Vector3.up, 0.22f, Vector3.down * 0.001f, 1.6f);
 		Debug.DrawRay (transform.position + Vector3.up, Vector3.down, Color.green);
-		bool b = false;
-		bool fistab=false;
+		bool onFisteable = false;
+		bool canFisty=false;
 		if(dtJump > 0.3f)
-			fistab = true;
+			canFisty = true;
 		else if(dtJump > 0.025f && !_IsJumpFisty)
-			fistab = true;
-		if (fistab) {
+			canFisty = true;
+		if (canFisty) {
 				foreach (RaycastHit h in rays) {
 			
 						if (h.collider.gameObject.tag == "Fisteable" && dtEntreTricks > 0.1) {
 					
-								b = true;
+								onFisteable = true;
 								_fisteablePositionX = h.collider.transform.position.x;
 								_fisteablePositionY = h.collider.transform.position.y;
 						}
 				}
 		}
-		if (b) {
+		if (onFisteable) {
 			if(!_IsFisty && !_colision){
 				dtFisty = 0;
 				_animation.SetBool("fistBores",true);

@@ -101,7 +101,7 @@ public class GuiHud : MonoBehaviour {
 			dtPostTrickCoins += Time.deltaTime;
 		}
 
-		if (_skateboard.isJunp()) {
+		if (_skateboard.isJump()) {
 			if(!canDesactive){
 				Invoke("ActiveBtnTrick",0.04f);
 				_canPlayTrick = true;
@@ -120,7 +120,7 @@ public class GuiHud : MonoBehaviour {
 
 	void ActiveBtnTrick()
 	{
-		if (_skateboard.isJunp()) {
+		if (_skateboard.isJump()) {
 			arrow_up.SetActive(true);
 		}
 	}

@@ -166,7 +166,7 @@ public class GuiHudTutorial : MonoBehaviour {
 			dtPostTrickCoins += Time.deltaTime;
 		}
 
-		if (_skateboard.isJunp()) {
+		if (_skateboard.isJump()) {
 			if(!canDesactive){
 				Invoke("ActiveBtnTrick",0.04f);
 				canDesactive = true;
@@ -185,7 +185,7 @@ public class GuiHudTutorial : MonoBehaviour {
 
 	void ActiveBtnTrick()
 	{
-		if (_skateboard.isJunp()) {
+		if (_skateboard.isJump()) {
 			arrow_up.SetActive(true);
 		}
 	}

@@ -122,8 +122,8 @@ public class GuiContinue : MonoBehaviour, IBXListener
 
     private void setIngame()
     {
-        bool pack = Market.Store.Instance.getKeysQuantity() >= _keysToContinue;
-        if (pack)
+        bool enoughKeys = Market.Store.Instance.getKeysQuantity() >= _keysToContinue;
+        if (enoughKeys)
         {
             Market.Store.Instance.SubtractKeys(_keysToContinue);
             Game.Instance.reset(true);

@@ -187,13 +187,13 @@ public class GuiOptions : MonoBehaviour {
     }   
     private void changeSound()
     {
-        bool lostheIsOn = Configuration.Instance.changeSound();
+        bool sound = Configuration.Instance.changeSound();
 
         if (Game.Instance!=null)
         {
-            Game.Instance.getSoundManager().setEnabled( lostheIsOn);
+            Game.Instance.getSoundManager().setEnabled( sound);
         }
-        GameObject.Find("MusicManager").GetComponent<MusicManager>().setEnabled(lostheIsOn);
+        GameObject.Find("MusicManager").GetComponent<MusicManager>().setEnabled(sound);
         showSound();
     }
     private void showSound()

@@ -211,12 +211,12 @@ public class GuiSkaterSelection : MonoBehaviour
     }    
     private void changeSound()
     {        
-        bool lostheIsOn = Configuration.Instance.changeSound();
+        bool sound = Configuration.Instance.changeSound();
         if (Game.Instance != null)
         {
-            Game.Instance.getSoundManager().setEnabled(lostheIsOn);
+            Game.Instance.getSoundManager().setEnabled(sound);
         }
-        GameObject.Find("MusicManager").GetComponent<MusicManager>().setEnabled(lostheIsOn);
+        GameObject.Find("MusicManager").GetComponent<MusicManager>().setEnabled(sound);
         showSound();
     }
     private void showSound()
@@ -269,21 +269,21 @@ public class GuiSkaterSelection : MonoBehaviour
 
         _skater =  Instantiate(_prefabs.getSkater(_skaterType), new Vector3(43.81917f, 10.05918f, -58.29116f), Quaternion.identity) as GameObject;
         _skater.transform.localScale = new Vector3(3, 3, 3);
-        Skater _Skater_script = _skater.GetComponent<Skater>();
-        _Skater_script.DesactiveRagdoll(true);
-        _Skater_script.playIdleSelect();
-        eBoardType lBoardtype =_Skater_script.getBoardType();
+        Skater lSkaterScript = _skater.GetComponent<Skater>();
+        lSkaterScript.DesactiveRagdoll(true);
+        lSkaterScript.playIdleSelect();
+        eBoardType lBoardtype =lSkaterScript.getBoardType();
         Configuration.Instance.setBoardType(lBoardtype);
-        _nombre.text =_Skater_script._nombre;
-        _nombre2.text = _Skater_script._nombre2;
-        _Skater_script.enabled = false;
-        int sp = _Skater_script.getSpeedStars();
+        _nombre.text =lSkaterScript._nombre;
+        _nombre2.text = lSkaterScript._nombre2;
+        lSkaterScript.enabled = false;
+        int sp = lSkaterScript.getSpeedStars();
         _starsSpeed.GetComponent<StarsHandler>().ChangeStars(sp);
-        int te = _Skater_script.getTechniqueStars();
+        int te = lSkaterScript.getTechniqueStars();
         _starsTechnique.GetComponent<StarsHandler>().ChangeStars(te);
-        int ha = _Skater_script.getHangTimeStars();
+        int ha = lSkaterScript.getHangTimeStars();
         _starsHangtime.GetComponent<StarsHandler>().ChangeStars(ha);
-        int ba = _Skater_script.getBalanceStars();
+        int ba = lSkaterScript.getBalanceStars();
         _starsBalance.GetComponent<StarsHandler>().ChangeStars(ba);
         Vector3 vector = _skater.transform.eulerAngles;
         vector.y = 90f;

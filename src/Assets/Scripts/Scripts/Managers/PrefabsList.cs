@@ -229,14 +229,14 @@ public class PrefabsList : MonoBehaviour {
     #endregion
     public GameObject getSkateboard(eSkateboardType pType)
     {
-        GameObject skater = null;
-        foreach (GameObject skatoze in Skateboards)
+        GameObject skateboard = null;
+        foreach (GameObject board in Skateboards)
         {
-            if (skatoze.GetComponent<Skateboard>()._skateboardType == pType)
-                skater = skatoze;
+            if (board.GetComponent<Skateboard>()._skateboardType == pType)
+                skateboard = board;
         }
         
-        return skater;
+        return skateboard;
     }
 
     #region

@@ -78,38 +78,38 @@ public class ObjectSpawner : MonoBehaviour {
     private void spawnObjects()
     {
 
-        float moveSpeed = transform.position.z;
-        if (moveSpeed < 2500)
+        float normalShare = transform.position.z;
+        if (normalShare < 2500)
         {
-            moveSpeed = 1f;
+            normalShare = 1f;
         }
         else
         {
-            if (moveSpeed < 7000)
+            if (normalShare < 7000)
             {
-                moveSpeed = 0.75f;
+                normalShare = 0.75f;
             }
             else
             {
-                if (moveSpeed < 10000)
+                if (normalShare < 10000)
                 {
-                    moveSpeed = 0.5f;
+                    normalShare = 0.5f;
                 }
                 else
                 {
-                    if (moveSpeed < 15000)
+                    if (normalShare < 15000)
                     {
-                        moveSpeed = 0.25f;
+                        normalShare = 0.25f;
                     }
                     else
                     {
-                        moveSpeed = 0f;
+                        normalShare = 0f;
                     }
                 }
             }
         }
 
-        for (int i = 0; i < ((int)(_maxObjects * moveSpeed)); i++)
+        for (int i = 0; i < ((int)(_maxObjects * normalShare)); i++)
         {
             if (!(CancelNextSpawn))
             {
@@ -150,7 +150,7 @@ public class ObjectSpawner : MonoBehaviour {
             }
         }
 
-        for (int i = (int)(_maxObjects*moveSpeed); i < _maxObjects; i++)
+        for (int i = (int)(_maxObjects*normalShare); i < _maxObjects; i++)
         {
             if (!(CancelNextSpawn))
             {
