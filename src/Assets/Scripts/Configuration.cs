@@ -92,7 +92,7 @@ public class Configuration
 	
 	public bool getInputSelectionShowed()
 	{
-		return PlayerPrefs.GetInt("InputSelection") == 1 ? true : false ;
+		return PlayerPrefs.GetInt("InputSelection") == 1;
 	}
 	
 	//sound
@@ -107,13 +107,13 @@ public class Configuration
 
 	public bool getSound()
 	{
-		return PlayerPrefs.GetInt("Sound", 1) == 1 ? true : false ;
+		return PlayerPrefs.GetInt("Sound", 1) == 1;
 	}
 	
 	//Mostrar opciones de Social
 	public bool getLoginLeaderboardShowed()
 	{
-		return PlayerPrefs.GetInt("LoginLeaderboardShowed") == 1 ? true : false ;
+		return PlayerPrefs.GetInt("LoginLeaderboardShowed") == 1;
 	}
 	
 	public  void setLoginLeaderboardShowed()
@@ -124,7 +124,7 @@ public class Configuration
 	//Tutorial
 	public bool getTutorialShowed()
 	{
-		return PlayerPrefs.GetInt("TutorialShowed") == 1 ? true : false ;
+		return PlayerPrefs.GetInt("TutorialShowed") == 1;
 	}
 	
 	public void setTutorialShowed()

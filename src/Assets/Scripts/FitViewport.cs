@@ -7,7 +7,7 @@ public class FitViewport : MonoBehaviour {
 	[SerializeField] private ScaleMode scaleMode;
 	private void Start () {
 		
-		float actualAspectRatio = (float)Screen.width / (float)Screen.height;
+		float actualAspectRatio = (float)Screen.width / Screen.height;
 		
 		if (camera.isOrthoGraphic) {
 			switch (scaleMode) {

@@ -249,9 +249,9 @@ public class Game : MonoBehaviour
 	{
 		Market.Store.Instance.GiveCoins(getTotalsCoins());
 		
-		float score = getScore();
+		int score = getScore();
 		//guardar
-		Configuration.Instance.reportScore( (int)score );
+		Configuration.Instance.reportScore( score );
 		
 		//LeaderBoard
 		GameObject cLeaderBoard = GameObject.Find("LeaderBoard");

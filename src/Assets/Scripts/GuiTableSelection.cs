@@ -162,16 +162,16 @@ public class GuiTableSelection : MonoBehaviour {
 	void changeSkateboard(bool pNext){
 		Destroy(_skateboard);
 		if(pNext){
-			if((int)_skateboardType<24){
-				_skateboardType=(eSkateboardType)((int)_skateboardType+1);
+			if(_skateboardType<eSkateboardType.Hoverboard5){
+				_skateboardType=_skateboardType+1;
 			}
 			else{
 				_skateboardType=eSkateboardType.skate0;
 			}
 		}
 		else{
-			if((int)_skateboardType>0){
-				_skateboardType=(eSkateboardType)((int)_skateboardType-1);
+			if(_skateboardType>eSkateboardType.skate0){
+				_skateboardType=_skateboardType-1;
 			}
 			else{
 				_skateboardType=eSkateboardType.Hoverboard5;

@@ -457,7 +457,7 @@ public class Skater : MonoBehaviour {
 										_animation.SetBool ("fistBores", false);
 										_soundmanager.playCaida ();
 										Game.Instance.setGameLose ();
-										_Shadow.GetComponent<ShadowTransparent> ().setAlpha (0);;
+										_Shadow.GetComponent<ShadowTransparent> ().setAlpha (0);
 										_isDie = true;
 										_IsFisty = false;
 										_soundmanager.stopFisty ();
@@ -542,12 +542,10 @@ public class Skater : MonoBehaviour {
 					dtJump = -0.2f;
 					dtEntreTricks = 0f;
 					_IsJumpFisty = true;
-					string pAni = "jumpFisty";
-					playAnimation (pAni);
+					playAnimation ("jumpFisty");
 				}
 				else {
-					string pAni = "jump0";
-					playAnimation (pAni);
+					playAnimation ("jump0");
 					_JumpImpulse = new Vector3(0, 23000 , 0);
 					rigidbody.AddForce(_JumpImpulse);
 					dtJump = -0.2f;
@@ -567,10 +565,8 @@ public class Skater : MonoBehaviour {
 	
 	public void setTrick () {
 						if (dtJump < 0.3 && !_isPlayTrick && !_colision) {
-								int rand = Random.Range (1, 5);
 								_animation.SetBool ("fistBores", false);
-								string pAni = "jump" + rand;
-								playAnimation (pAni);
+								playAnimation ("jump" + Random.Range (1, 5));
 								_soundmanager.playJumpPre ();
 								_isPlayTrick = true;
 								dtTrick = 0;
@@ -583,8 +579,7 @@ public class Skater : MonoBehaviour {
 		if (!_crouch && _jumpTimer == 0 && !_IsFisty && !_isPlayTrick && _axis.y < 0) {
 			if (_jump) {
 				_soundmanager.playJumpPost ();
-				Vector3 pJumpPost = new Vector3(0, -20000 , 0);
-				rigidbody.AddForce(pJumpPost);
+				rigidbody.AddForce(new Vector3(0, -20000 , 0));
 				_jump = false;
 			}
 			_crouch = true;
@@ -719,8 +714,7 @@ public class Skater : MonoBehaviour {
 					playAnimation ("fistborestrigger");
 				else
 					playAnimation ("fistboresbacktrigger");
-				int random = Random.Range(0,2);
-				if(random == 1){
+				if(Random.Range(0,2) == 1){
 					rigidbody.angularVelocity = new Vector3(0,0,0.1f);
 				}else{
 					rigidbody.angularVelocity = new Vector3(0,0,-0.1f);

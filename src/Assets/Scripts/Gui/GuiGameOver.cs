@@ -176,7 +176,7 @@ public class GuiGameOver : MonoBehaviour, IBXListener
     {
         Destroy(gameObject);
         GameObject prefabslist = GameObject.Find("PrefabsList");
-        GameObject GuiOptions = (GameObject)Instantiate(prefabslist.GetComponent<PrefabsList>().getGui("GuiOptions"));
+        Instantiate(prefabslist.GetComponent<PrefabsList>().getGui("GuiOptions"));
     }
 
     private void showLeaderboard()

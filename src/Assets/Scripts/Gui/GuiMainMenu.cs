@@ -157,7 +157,7 @@ public class GuiMainMenu : MonoBehaviour, IBXListener
     private void share()
     {
         Debug.Log("share");
-        BxAds.GetInstance().OnShare("Hey! I'm playing Street Skater 3D 2. Get your skate and let those wheels roll!");
+        BxAds.GetInstance().OnShare(Common.shareString);
     }
     private void play()
     {

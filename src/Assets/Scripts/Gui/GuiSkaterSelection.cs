@@ -277,14 +277,10 @@ public class GuiSkaterSelection : MonoBehaviour
         _nombre.text =lSkaterScript._nombre;
         _nombre2.text = lSkaterScript._nombre2;
         lSkaterScript.enabled = false;
-        int sp = lSkaterScript.getSpeedStars();
-        _starsSpeed.GetComponent<StarsHandler>().ChangeStars(sp);
-        int te = lSkaterScript.getTechniqueStars();
-        _starsTechnique.GetComponent<StarsHandler>().ChangeStars(te);
-        int ha = lSkaterScript.getHangTimeStars();
-        _starsHangtime.GetComponent<StarsHandler>().ChangeStars(ha);
-        int ba = lSkaterScript.getBalanceStars();
-        _starsBalance.GetComponent<StarsHandler>().ChangeStars(ba);
+        _starsSpeed.GetComponent<StarsHandler>().ChangeStars(lSkaterScript.getSpeedStars());
+        _starsTechnique.GetComponent<StarsHandler>().ChangeStars(lSkaterScript.getTechniqueStars());
+        _starsHangtime.GetComponent<StarsHandler>().ChangeStars(lSkaterScript.getHangTimeStars());
+        _starsBalance.GetComponent<StarsHandler>().ChangeStars(lSkaterScript.getBalanceStars());
         Vector3 vector = _skater.transform.eulerAngles;
         vector.y = 90f;
         _skater.transform.eulerAngles=vector;        

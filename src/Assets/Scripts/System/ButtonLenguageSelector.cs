@@ -21,10 +21,7 @@ public class ButtonLenguageSelector : MonoBehaviour
             systemLanguage = systemLanguage.Substring(0, 2);
         }
 
-        string español = "es";
-
-
-        if (systemLanguage == español)
+        if (systemLanguage == "es")
         {
             idioma = 1;
         }
@@ -65,10 +62,7 @@ public class ButtonLenguageSelector : MonoBehaviour
         {
             systemLanguage = systemLanguage.Substring(0, 2);
         }
-        string español = "es";
-
-
-        if (systemLanguage == español)
+        if (systemLanguage == "es")
         {
             idioma = 1;
         }

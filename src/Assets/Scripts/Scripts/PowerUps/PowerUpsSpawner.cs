@@ -82,8 +82,7 @@ public class PowerUpsSpawner : MonoBehaviour {
             Debug.Log("SPAWN KEY");
             if (hitInfo.Length == 0)
             {
-                int temp = Random.Range(0, 3);
-                if (temp == 1)
+                if (Random.Range(0, 3) == 1)
                 {
                     _powerUp = Instantiate(_prefabs.getKey(), _spawnPoint, Quaternion.identity) as GameObject;
                     _powerUp.transform.parent = _powerUps.transform;
