@@ -226,7 +226,7 @@ public class Game : MonoBehaviour
 		return _coinsCount + _coinsStore;
 	}
 	
-	public int getTotalScoreLebelHUD()
+	public int getTotalScoreLabelHUD()
 	{
 		return _coinsCount + _coinsStore;
 	}

@@ -18,7 +18,7 @@ public class LabelsHud : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		TextScore.text=_game.getScore().ToString();
-		TextCoins.text=_game.getTotalScoreLebelHUD().ToString();
+		TextCoins.text=_game.getTotalScoreLabelHUD().ToString();
 
 		TextDistance.text=_game.getSkater().transform.position.z.ToString("n0")+" m";
 		TextMultiplier.text=_game.getMultiplier().ToString();
