@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Market;
 using UnityEngine;
@@ -59,13 +60,21 @@ public class RunTests
 
         play.Run("tap btn_pause", "tap btn_inputButtons", "tap GuiOptions(Clone)/btn_back", "hold btn_left 1.5");
         Assert.True(Skater.transform.position.x < x - 1);
+
+        // back to straight, the turn stops at zero and does not swing the other way
+        for (int i = 0; i < 60; i++)
+        {
+            Host.Frame();
+            Assert.True(Builder.Get<float>(Skater, "dtTurnSkater") <= 0);
+        }
     }
 
     [Fact]
     public void JumpDuckTrickAndGrind()
     {
         Play play = StartRun(2);
-        play.Run("hold btn_up 0.05", "swipe up");
+        // a trick can still start a quarter of a second into the jump
+        play.Run("hold btn_up 0.05", "wait 0.25", "swipe up");
         Assert.True(Skater.isJump());
         Assert.True(Skater.isPlayTrick());
         Assert.Equal("10", Play.Text("CoinsTricksText"));
@@ -119,7 +128,22 @@ public class RunTests
                 farthest = Math.Max(farthest, t.position.z);
             Assert.True(farthest > Skater.transform.position.z + 10, container);
         }
-        play.Run("wait 30");
+        // a street repeats the one before it less often than chance, a third with three streets
+        SortedDictionary<float, string> streets = new SortedDictionary<float, string>();
+        for (int i = 0; i < 30; i++)
+        {
+            play.Run("wait 1");
+            foreach (Transform t in GameObject.Find("Streets").transform)
+                streets[t.position.z] = t.name;
+        }
+        List<string> names = new List<string>(streets.Values);
+        int repeats = 0;
+        for (int i = 1; i < names.Count; i++)
+        {
+            if (names[i] == names[i - 1])
+                repeats++;
+        }
+        Assert.True(names.Count > 10 && repeats < names.Count / 3, string.Join(" ", names));
         float z = Skater.transform.position.z;
         Assert.True(z > 500);
         foreach (string container in new[] { "Streets", "Obstacles", "Coins" })

@@ -361,7 +361,7 @@ public class Skater : MonoBehaviour {
 								dtTurnSkater -= Time.deltaTime * 2;
 						} else if (dtTurnSkater > 0 && dtTurnSkater - Time.deltaTime * 2 >= 0) {
 								dtTurnSkater -= Time.deltaTime * 2;
-						} else if (dtTurnSkater < 0 && dtTurnSkater - Time.deltaTime * 2 <= 0) {
+						} else if (dtTurnSkater < 0 && dtTurnSkater + Time.deltaTime * 2 <= 0) {
 								dtTurnSkater += Time.deltaTime * 2;
 						} else {
 								dtTurnSkater = 0;
@@ -552,7 +552,6 @@ public class Skater : MonoBehaviour {
 				}
 				_pressJump = true;
 				_soundmanager.playJumpPre ();
-				dtJump = 0;
 			}
 		}
 		

@@ -60,6 +60,7 @@ public class StreetSpawner : MonoBehaviour {
 					} 
 				}
 			}else {
+				_index = (_index + 1) % Game.Instance.getPrefabs().getStreetsCount ();
 				GameObject _instantiated = (GameObject)Instantiate(Game.Instance.getPrefabs().getStreet(_index), _lastLimit.position, Quaternion.identity);
 				_instantiated.transform.parent = _calles.transform;
 				this.transform.position = _instantiated.transform.position;
@@ -83,6 +84,7 @@ public class StreetSpawner : MonoBehaviour {
 				} 
 			}
 		}
+		_lastStreet = _index;
 
 		// destruir calles que ya no ven
 		foreach (Transform _current in _calles.transform) {

@@ -144,7 +144,7 @@ public class GuiHud : MonoBehaviour {
 					MeterBalance.SetActive(true);
 				}
 				float xBalance = _skateboard.getBalance();
-				if(xBalance > 0 && xBalance < 40)
+				if(xBalance >= 0 && xBalance < 40)
 				{
 					xBalance = - xBalance;
 				}else{

@@ -12,6 +12,7 @@ public class CountDownNumber : MonoBehaviour {
     void Awake()
     {
         _active = Active;
+        _alpha = Active ? 1.0f : 0.0f;
     }
 
 	void Start () {
@@ -44,10 +45,9 @@ public class CountDownNumber : MonoBehaviour {
 
     public void setDesactive()
     {
-        if (!_active)
+        if (_active)
         {
-            _active = false;
-            _alpha = 0.0f;
+            reset();
         }
     }
 
